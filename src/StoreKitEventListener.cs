@@ -1,0 +1,10 @@
+using Prime31;
+using UnityEngine;
+
+
+/// <summary>
+/// Has no members, so adding it to a GameObject adds no behaviour.
+/// </summary>
+public class StoreKitEventListener : MonoBehaviour
+{
+}
