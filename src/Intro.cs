@@ -100,7 +100,7 @@ public class IntroScript : MonoBehaviour {
 			}
 		}
 		
-		MoreButtonManager.instance.SetMoreButton(moreBtnRenderr);
+		PRIDALIN.Promotion.PRIDALINPromotion.Instance.SetMoreBtnRenderer(moreBtnRenderr);
 
 		PRIDALIN.Promotion.PRIDALINPromotion.Instance.AtGameStart();	
 	

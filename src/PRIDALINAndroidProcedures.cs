@@ -19,7 +19,7 @@ public class PRIDALINAndroidProcedures : MonoBehaviour
                     GameObject GO = new GameObject("PRIDALINAndroidProcedures");
 					DontDestroyOnLoad(GO);
                     _instance = GO.AddComponent<PRIDALINAndroidProcedures>();
-                    PRIDALINHandling.MakeChildOfPRIDALIN(GO.transform);
+                    PRIDALIN.PRIDALINHandling.MakeChildOfPRIDALIN(GO.transform);
                     _instance.Init();
                 }
                 return _instance;

@@ -15,7 +15,7 @@ public class PRIDALINExitPopup : MonoBehaviour
     void Start()
     {
         Instance = this;
-        PRIDALINHandling.MakeChildOfPRIDALIN(transform);
+        PRIDALIN.PRIDALINHandling.MakeChildOfPRIDALIN(transform);
         gameObject.SetActive(false);
 		DontDestroyOnLoad(gameObject);
     }

@@ -14,16 +14,16 @@ namespace PRIDALIN.Animation
 			PRIDALINHandling.MakeChildOfPRIDALIN(transform);
 		}
 		/// <summary>
-		/// Animate the specified t, From, To, Speed and delay.
+		/// Animate the specified t, From, To, Speed and Wait.
 		/// </summary>
 		/// <param name="t">T.</param>
 		/// <param name="From">From.</param>
 		/// <param name="To">To.</param>
 		/// <param name="Speed">Speed.</param>
-		/// <param name="delay">Delay.</param>
-		public void Animate(Transform t, Vector3 From , Vector3 To,  float Speed, float delay)
+		/// <param name="Wait">Delay before the move.</param>
+		public void Animate(Transform t, Vector3 From , Vector3 To,  float Speed, float Wait = 0)
 		{
-			StartCoroutine(AnimateActual(t,From , To ,Speed, delay));
+			StartCoroutine(AnimateActual(t,From , To ,Speed, Wait));
 		}
 		
 		/// <summary>

@@ -37,6 +37,13 @@ namespace PRIDALIN.Promotion
         {
 
         }
+        /// <summary>
+        /// Forgets the element an earlier promotion response assigned.
+        /// </summary>
+        public void Empty()
+        {
+            currentElement = null;
+        }
         #endregion
        public ImagePopUpData pdata;
         public void Show(ImagePopUpData data)

@@ -81,6 +81,14 @@ namespace PRIDALIN.Promotion
 			
 		}
 
+		/// <summary>
+		/// Forgets the element an earlier promotion response assigned.
+		/// </summary>
+		public void Empty()
+		{
+			AssignedElement = null;
+		}
+
 
 		/// <summary>
 		/// Input stays blocked for the whole drop. Lerp by deltaTime*20 closes about a third of the
@@ -273,7 +281,7 @@ namespace PRIDALIN.Promotion
         /// Expects "#RRGGBB", with "#000" as the one short form. Alpha stays 1 from Color.white.
         /// "#FF8000" gives (1, 0.502, 0).
         /// </summary>
-        Color HexToColor(string Hex)
+        public Color HexToColor(string Hex)
         {
             Hex = Hex.Substring(1).ToUpper();
 

@@ -1,0 +1,9 @@
+namespace PRIDALIN
+{
+	public enum PRIDALINDeviceType
+	{
+		IOS = 1,
+		Android,
+		Blackberry
+	}
+}
