@@ -145,7 +145,7 @@ namespace PRIDALIN.Promotion
 		/// The local URL replaces this one only when PRIDALINAdMobConstants.isPRIDALINStoreInstalled
 		/// is true.
 		/// </summary>
-		string webServiceURL = "http://www.promo-service.example/PromoService.asmx";
+		public string webServiceURL = "http://www.promo-service.example/PromoService.asmx";
 		string webServiceLocalURL = "http://192.168.10.11:8989/PromoService.asmx";
 		public string GetIOSVersion ()
 		{
@@ -403,6 +403,8 @@ namespace PRIDALIN.Promotion
 			loadingText.text = PRIDALINLocalizationExtended.TranslateIfAvailable ("Loading") + "...";
 
 			PRIDALINAndroidProcedures.Instance.SetUpPauseOnCall ();
+
+			StartCoroutine (AccessWebService (0));
 
 
 			PRIDALINHandling.MakeChildOfPRIDALIN (transform);
