@@ -98,8 +98,8 @@ public static class Host
 
 	static Camera CameraIn(Transform t)
 	{
-		Camera camera = t.GetComponent<Camera>();
-		if (camera != null && t.gameObject.activeInHierarchy) return camera;
+		if (t.GetComponent<Camera>() != null && t.gameObject.activeInHierarchy) return t.GetComponent<Camera>();
+		Camera camera = null;
 		for (int i = 0; i < t.childCount && camera == null; i++) camera = CameraIn(t.GetChild(i));
 		return camera;
 	}

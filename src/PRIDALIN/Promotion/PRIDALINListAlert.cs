@@ -12,6 +12,7 @@ namespace PRIDALIN.Promotion
 		void Start () {
             PRIDALINHandling.MakeChildOfPRIDALIN(transform);
             Instance = this;
+            Init();
             gameObject.SetActive(false);
         }
         void Init()
@@ -27,7 +28,6 @@ namespace PRIDALIN.Promotion
         {
             if (PRIDALINPromotion.Instance.IsPromotionalInputDisabled)
             {		
-                // PRIDALINListAlertCamera is only set in Init, which Start does not call.
                 PRIDALINPromotion.Instance.EnablePromotionalInteraction(PRIDALINListAlertCamera);
                 PRIDALIN.Ads.PRIDALINAdmanager.Instance.ShowAds(false);
                 gameObject.SetActive(true);

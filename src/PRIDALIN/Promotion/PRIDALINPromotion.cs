@@ -351,11 +351,13 @@ namespace PRIDALIN.Promotion
 									if (promotionElement.AdsType == "4") {
 										AddToListOfAlerts (promotionElement);
 									}
+						WebData.instance.Add (promotionElement);
 						// Added only when nothing above threw for this row.
 						ListOfPromotionElements.Add (promotionElement);
 					} catch (System.Exception) {
 					}
 				}
+				PRIDALINListAlert.Instance.Assign (ListAlertElements);
 			} catch {
 			}
 		}
