@@ -69,7 +69,7 @@ public static class Host
 	static float Number(string text) { return float.Parse(text, CultureInfo.InvariantCulture); }
 
 	/// <summary>The object whose path ends with the given one, an active one first, inactive ones too.</summary>
-	static GameObject Find(string path)
+	public static GameObject Find(string path)
 	{
 		GameObject found = null;
 		foreach (GameObject go in Engine.Objects)

@@ -15,7 +15,7 @@ public class FrameworkTests
 	[Fact]
 	public void InputXHidesKeyReleasesAndPressesWhileDisabled()
 	{
-		Engine.Reset();
+		if (World.Fresh(this)) return;
 		Engine.Key(KeyCode.Escape, true);
 		Engine.Frame();
 		Engine.Key(KeyCode.Escape, false);
@@ -32,6 +32,7 @@ public class FrameworkTests
 	[Fact]
 	public void RequestBodyNamesTheMethodAndEscapesValues()
 	{
+		if (World.Fresh(this)) return;
 		PRIDALINRequestBuilder request = new PRIDALINRequestBuilder(PRIDALINRequestBuilder.Format.XML, "GetList");
 		request.AddData("PackageID", "a<b&c");
 		request.AddData("DeviceType", "0");
@@ -41,7 +42,7 @@ public class FrameworkTests
 	[Fact]
 	public void HttpClientPostsTheBodyAndReportsFailure()
 	{
-		Engine.Reset();
+		if (World.Fresh(this)) return;
 		TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
 		probe.Start();
 		int port = ((IPEndPoint)probe.LocalEndpoint).Port;
@@ -78,7 +79,7 @@ public class FrameworkTests
 	[Fact]
 	public void SingletonFindsTheOneInTheSceneElseMakesOne()
 	{
-		Engine.Reset();
+		if (World.Fresh(this)) return;
 		CallBackDelay placed = new GameObject("Placed").AddComponent<CallBackDelay>();
 		Assert.Same(placed, CallBackDelay.Instance);
 		PRIDALINSmoothAnimation made = PRIDALINSmoothAnimation.Instance;
@@ -89,6 +90,7 @@ public class FrameworkTests
 	[Fact]
 	public void FrameworkObjectsStayUnderOneRootAcrossTheLevelLoad()
 	{
+		if (World.Fresh(this)) return;
 		World.Start();
 		World.Run("wait 2");
 		Assert.True(World.Printed("[level] 1"));

@@ -8,6 +8,7 @@ public class SmallPartsTests
 	[Fact]
 	public void ScreenshotGoesToTheGalleryThroughTheIosNatives()
 	{
+		if (World.Fresh(this)) return;
 		World.Start();
 		Camera camera = new GameObject("Shot").AddComponent<Camera>();
 		Texture2D shot = AISIOS.TakeScreenShot(camera);

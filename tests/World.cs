@@ -1,31 +1,52 @@
 using System;
 using System.IO;
 using System.Reflection;
+using System.Runtime.CompilerServices;
+using System.Runtime.ExceptionServices;
+using System.Runtime.Loader;
 using UnityEngine;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// Starts the game afresh for a test, through the example's host: the engine stand-in forgets its
-/// world, the game's static state goes back to its first values, and the example builds its scenes.
+/// Starts the game for a test through the example's host. Every test runs on a fresh load of the
+/// engine stand-in, the game and the example, so that all their static state starts at its first value.
 /// </summary>
 public static class World
 {
-	static int runs;
+	/// <summary>
+	/// Called first in a test: runs the same test in a fresh load of the game and returns true, or,
+	/// inside that load, returns false so that the test goes on.
+	/// </summary>
+	public static bool Fresh(object test, [CallerMemberName] string method = null)
+	{
+		if (AssemblyLoadContext.GetLoadContext(typeof(World).Assembly) != AssemblyLoadContext.Default) return false;
+		GameLoad load = new GameLoad();
+		try
+		{
+			object copy = Activator.CreateInstance(load.LoadFromAssemblyPath(typeof(World).Assembly.Location).GetType(test.GetType().FullName));
+			copy.GetType().GetMethod(method).Invoke(copy, null);
+		}
+		catch (TargetInvocationException e) { ExceptionDispatchInfo.Capture(e.InnerException).Throw(); }
+		finally { load.Unload(); }
+		return true;
+	}
+
+	class GameLoad : AssemblyLoadContext
+	{
+		public GameLoad() : base(true) { }
+		protected override Assembly Load(AssemblyName name)
+		{
+			bool own = name.Name == "UnityEngine" || name.Name == "Assembly-CSharp" || name.Name == "Example" || name.Name == "Tests";
+			return own ? LoadFromAssemblyPath(Path.Combine(AppContext.BaseDirectory, name.Name + ".dll")) : null;
+		}
+	}
 
 	public static void Start(int width = 1280, int height = 720, string answer = null)
 	{
-		Engine.Reset();
 		Engine.Output = line => { };
-		foreach (Type type in typeof(IntroScript).Assembly.GetTypes())
-		{
-			if (type.IsGenericTypeDefinition) continue;
-			foreach (FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-				if (!field.IsLiteral && !field.IsInitOnly) field.SetValue(null, field.FieldType.IsValueType ? Activator.CreateInstance(field.FieldType) : null);
-			type.TypeInitializer?.Invoke(null, null);
-		}
-		Host.Start(Path.Combine(Path.GetTempPath(), "pridalin-tests", Environment.ProcessId + "-" + ++runs), width, height, answer);
+		Host.Start(Path.Combine(Path.GetTempPath(), "pridalin-tests", Guid.NewGuid().ToString("N")), width, height, answer);
 	}
 
 	public static void Run(params string[] commands)

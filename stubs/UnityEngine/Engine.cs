@@ -112,18 +112,6 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>Forgets the running world: every object counts as destroyed, all state is cleared.</summary>
-        public static void Reset()
-        {
-            foreach (GameObject go in objects) foreach (GameObject t in Tree(go)) { t.destroyed = true; foreach (Component c in t.components) c.destroyed = true; }
-            foreach (Object a in assets.Values) a.destroyed = true;
-            objects.Clear(); behaviours.Clear(); routines.Clear(); invokes.Clear(); doomed.Clear(); scenes.Clear(); assets.Clear(); Log.Clear();
-            now = 0; frameCount = 0; pendingLevel = null; typed = null; loading = false;
-            Input.Clear();
-            PlayerPrefs.Clear();
-            GUI.skin = null; GUI.lastFrame = new List<string>();
-        }
-
         static void Phase(string message)
         {
             foreach (Behaviour b in LiveBehaviours())

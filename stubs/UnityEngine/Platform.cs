@@ -64,7 +64,6 @@ namespace UnityEngine
             mouseHeld = pressed;
         }
         internal static void EndFrame() { keysDown.Clear(); keysUp.Clear(); mouseDown = mouseUp = false; }
-        internal static void Clear() { EndFrame(); keysHeld.Clear(); mouseHeld = false; mousePosition = Vector3.zero; touchList = new Touch[0]; }
     }
 
     public static class Application
@@ -147,7 +146,6 @@ namespace UnityEngine
             Directory.CreateDirectory(Application.persistentDataPath);
             File.WriteAllText(FilePath, JsonConvert.SerializeObject(Prefs));
         }
-        internal static void Clear() { prefs = null; }
     }
 
     /// <summary>A web request started at construction; a coroutine yielding it resumes when it is done.</summary>
