@@ -57,6 +57,7 @@ public static class Scenes
 		gui.PausePanel.SetActive(false);
 		gui.LevelCompletePanel = Obj("LevelCompletePanel", ui.transform);
 		Obj("CF-UFE-4Buttons(Clone)");
+		Obj("PRIDALINBackDoor").AddComponent<PRIDALINBackDoor>();
 
 		FontOptions[] fonts = new FontOptions[4];
 		for (int i = 0; i < fonts.Length; i++)

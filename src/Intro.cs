@@ -34,14 +34,16 @@ public class IntroScript : MonoBehaviour {
 	public Renderer moreBtnRenderr;
 
 	/// <summary>
-	/// Each enable resets the play guard and back-key state, and re-subscribes TitleFun. OnDisable
-	/// removes the handler, so repeated enable/disable cycles never stack duplicate handlers.
+	/// Each enable resets the play guard and back-key state, and re-subscribes TitleFun and
+	/// PurchaseSuccess. OnDisable removes the handlers, so repeated enable/disable cycles never stack
+	/// duplicate handlers.
 	/// </summary>
 	void OnEnable(){
 		ScreenNumber =0;//exit popup
 		PRIDALINExitPopupInteraction.HomeViewStarted();
 
 		PRIDALIN.PRIDALINLocalizationController.Instance.languageChanged += TitleFun;
+		PRIDALIN.PRIDALINInAppManager.Instance.onProductPurchasedSuccessfully += PurchaseSuccess;
 
 		playbuttonbool =false;
 
@@ -372,6 +374,7 @@ public class IntroScript : MonoBehaviour {
 	void OnDisable()
 	{
 		PRIDALIN.PRIDALINLocalizationController.Instance.languageChanged -= TitleFun;
+		PRIDALIN.PRIDALINInAppManager.Instance.onProductPurchasedSuccessfully -= PurchaseSuccess;
 	}
 }
 [System.Serializable]

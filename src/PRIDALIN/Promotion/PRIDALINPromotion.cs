@@ -405,6 +405,7 @@ namespace PRIDALIN.Promotion
 			loadingText.text = PRIDALINLocalizationExtended.TranslateIfAvailable ("Loading") + "...";
 
 			PRIDALINAndroidProcedures.Instance.SetUpPauseOnCall ();
+			PRIDALINInAppManager.Instance.Init ();
 
 			StartCoroutine (AccessWebService (0));
 
