@@ -6,19 +6,12 @@ using Xunit;
 /// <summary>The game screens on the UFE stand-in: home menu, match HUD, pause, end of match, credits, stage transition.</summary>
 public class GameScreenTests
 {
-	/// <summary>Loading screen, then the home screen with its start alert closed.</summary>
-	static void Home()
-	{
-		World.Start();
-		World.Run("wait 3", "tap PRIDALINStartAlert_No_Btn", "wait 1.5");
-	}
 
-	static bool Active(string path) { return Host.Find(path).activeInHierarchy; }
 	static string Texture(string path) { return Host.Find(path).GetComponent<Renderer>().sharedMaterial.mainTexture.name; }
 
 	static void Match()
 	{
-		Home();
+		World.Home();
 		World.Run("call HomeScreen(Clone) Action_PlayButton", "wait 1", "ufe begin", "wait 0.1");
 	}
 
@@ -26,35 +19,35 @@ public class GameScreenTests
 	public void HomePanelsOpenAndBackClosesTheOneOpen()
 	{
 		if (World.Fresh(this)) return;
-		Home();
+		World.Home();
 		foreach (string panel in new[] { "Option", "Hint", "Shop" })
 		{
 			World.Run("call HomeScreen(Clone) Action_" + panel + "Button");
-			Assert.True(Active("HomeScreen(Clone)/" + panel + "Panel"));
+			Assert.True(World.Active("HomeScreen(Clone)/" + panel + "Panel"));
 			World.Run("key Escape");
-			Assert.False(Active("HomeScreen(Clone)/" + panel + "Panel"));
+			Assert.False(World.Active("HomeScreen(Clone)/" + panel + "Panel"));
 		}
 		World.Run("call HomeScreen(Clone) Action_ShopButton", "call HomeScreen(Clone) Action_CloseShopPanel");
-		Assert.False(Active("HomeScreen(Clone)/ShopPanel"));
+		Assert.False(World.Active("HomeScreen(Clone)/ShopPanel"));
 	}
 
 	[Fact]
 	public void BackClosesOnlyThePanelOpenedLast()
 	{
 		if (World.Fresh(this)) return;
-		Home();
+		World.Home();
 		World.Run("call HomeScreen(Clone) Action_OptionButton", "call HomeScreen(Clone) Action_HintButton", "key Escape");
-		Assert.False(Active("HomeScreen(Clone)/HintPanel"));
-		Assert.True(Active("HomeScreen(Clone)/OptionPanel"));
+		Assert.False(World.Active("HomeScreen(Clone)/HintPanel"));
+		Assert.True(World.Active("HomeScreen(Clone)/OptionPanel"));
 		World.Run("key Escape");
-		Assert.True(Active("HomeScreen(Clone)/OptionPanel"));
+		Assert.True(World.Active("HomeScreen(Clone)/OptionPanel"));
 	}
 
 	[Fact]
 	public void SoundAndMusicTogglesSwitchOptionsAndImagesBothWays()
 	{
 		if (World.Fresh(this)) return;
-		Home();
+		World.Home();
 		int before = Engine.Log.Count;
 		World.Run("call HomeScreen(Clone) Action_SoundButton");
 		Assert.False(UFE.GetSoundFX());
@@ -78,7 +71,7 @@ public class GameScreenTests
 	public void DifficultyCyclesUnderFuzzyAiOnly()
 	{
 		if (World.Fresh(this)) return;
-		Home();
+		World.Home();
 		Assert.Equal(AIDifficultyLevel.Easy, UFE.GetAIDifficulty().difficultyLevel);
 		World.Run("call HomeScreen(Clone) Action_DifficultyButton");
 		Assert.Equal(AIDifficultyLevel.Easy, UFE.GetAIDifficulty().difficultyLevel);
@@ -99,7 +92,7 @@ public class GameScreenTests
 	public void PlayShowsCharacterSelectHalfASecondLaterOncePerVisit()
 	{
 		if (World.Fresh(this)) return;
-		Home();
+		World.Home();
 		World.Run("call HomeScreen(Clone) Action_PlayButton", "call HomeScreen(Clone) Action_PlayButton", "wait 0.4");
 		Assert.Null(GameObject.Find("CharacterSelectScreen(Clone)"));
 		World.Run("wait 0.2");
@@ -160,17 +153,17 @@ public class GameScreenTests
 		Match();
 		World.Run("key Escape", "wait 0.1");
 		Assert.True(UFE.isPaused());
-		Assert.True(Active("GameUI/PausePanel"));
-		Assert.False(Active("CF-UFE-4Buttons(Clone)"));
-		Assert.False(Active("Font4_Prefab(Clone)"));
+		Assert.True(World.Active("GameUI/PausePanel"));
+		Assert.False(World.Active("CF-UFE-4Buttons(Clone)"));
+		Assert.False(World.Active("Font4_Prefab(Clone)"));
 		World.Run("key Escape");
 		Assert.False(UFE.isPaused());
-		Assert.True(Active("CF-UFE-4Buttons(Clone)"));
+		Assert.True(World.Active("CF-UFE-4Buttons(Clone)"));
 		World.Run("key Return");
 		Assert.True(UFE.isPaused());
 		World.Run("key Return");
 		Assert.False(UFE.isPaused());
-		Assert.False(Active("GameUI/PausePanel"));
+		Assert.False(World.Active("GameUI/PausePanel"));
 	}
 
 	[Fact]
@@ -188,11 +181,11 @@ public class GameScreenTests
 		if (World.Fresh(this)) return;
 		Match();
 		World.Run("call GameUI Action_CharacterSelectionButton", "ufe game-end 1");
-		Assert.False(Active("GameUI/LevelCompletePanel"));
+		Assert.False(World.Active("GameUI/LevelCompletePanel"));
 		World.Run("wait 0.1", "ufe begin", "wait 0.1", "ufe game-end 1");
-		Assert.True(Active("GameUI/LevelCompletePanel"));
+		Assert.True(World.Active("GameUI/LevelCompletePanel"));
 		World.Run("key Escape", "wait 0.1");
-		Assert.False(Active("GameUI/LevelCompletePanel"));
+		Assert.False(World.Active("GameUI/LevelCompletePanel"));
 		Assert.NotNull(GameObject.Find("HomeScreen(Clone)"));
 		Assert.True(World.Printed("[ufe] game ended"));
 	}
@@ -209,7 +202,7 @@ public class GameScreenTests
 		Assert.NotNull(GameObject.Find("HomeScreen(Clone)"));
 		World.Run("ufe begin", "ufe game-end 1", "call GameUI Action_LevelSelectionButton", "wait 0.1");
 		Assert.NotNull(GameObject.Find("StageSelectScreen(Clone)"));
-		Assert.False(Active("GameUI/LevelCompletePanel"));
+		Assert.False(World.Active("GameUI/LevelCompletePanel"));
 		World.Run("ufe begin", "ufe game-end 1", "call GameUI Action_HomeButtonOnLevelComplete", "wait 0.1");
 		Assert.NotNull(GameObject.Find("HomeScreen(Clone)"));
 	}
@@ -218,7 +211,7 @@ public class GameScreenTests
 	public void CreditsBackButtonShowsTheIntro()
 	{
 		if (World.Fresh(this)) return;
-		Home();
+		World.Home();
 		World.Run("call HomeScreen(Clone) Action_PlayButton", "wait 1", "active CreditsScreen on", "wait 0.1", "gui");
 		Assert.True(World.Printed("Button (x:540, y:620, width:200, height:80)"));
 		World.Run("click 640 100", "wait 0.1");
@@ -233,8 +226,8 @@ public class GameScreenTests
 		Match();
 		World.Run("ufe game-end 1", "call GameUI Action_LevelSelectionButton", "wait 0.1", "active StageSelectScreen(Clone)/FireScreen on", "wait 1.1");
 		Assert.True(World.Printed("[audio] parry"));
-		Assert.True(Active("Part_Border_1"));
-		Assert.True(Active("Particles_1"));
+		Assert.True(World.Active("Part_Border_1"));
+		Assert.True(World.Active("Particles_1"));
 		Assert.True(Host.Find("Part_1").transform.localPosition.y > 2.47f);
 		int begins = Engine.Log.FindAll(line => line.Contains("Game Begin")).Count;
 		World.Run("wait 4.5");

@@ -18,14 +18,6 @@ public class PromotionTests
 			+ "\"ImageURL\":\"" + image + "\",\"ImageLogoURL\":\"" + image + "\",\"BannerImageURL\":\"\",\"IsBanner\":\"false\",\"IsHTMLView\":\"false\"}";
 	}
 
-	static bool Active(string path) { return Host.Find(path).activeInHierarchy; }
-
-	static void Home()
-	{
-		World.Start();
-		World.Run("wait 3", "tap PRIDALINStartAlert_No_Btn", "wait 1.5");
-	}
-
 	[Fact]
 	public void LoadingScreenRequestsRowsCachesImagesAndLoadsTheGame()
 	{
@@ -34,7 +26,7 @@ public class PromotionTests
 		World.Run("wait 0.1");
 		Assert.True(World.Printed("<GetAllPackageDetailByPackageIDAndInsertToken><PackageID>com.eltetix.dragonfighterclash</PackageID>"));
 		Assert.Equal(13, PRIDALINPromotion.Instance.ListOfPromotionElements.Count);
-		Assert.True(Active("WebserviceDemo/MoreBtn"));
+		Assert.True(World.Active("WebserviceDemo/MoreBtn"));
 		Assert.True(File.Exists(PRIDALINPromotionElement.GetFileName(Image("icon7.png"))));
 		World.Run("wait 1");
 		Assert.True(World.Printed("[level] 1"));
@@ -52,7 +44,7 @@ public class PromotionTests
 		World.Run("wait 1.5");
 		Assert.True(World.Printed("[level] 1"));
 		Assert.Empty(PRIDALINPromotion.Instance.ListOfPromotionElements);
-		Assert.False(Active("PRIDALINStartAlert"));
+		Assert.False(World.Active("PRIDALINStartAlert"));
 	}
 
 	[Fact]
@@ -84,7 +76,7 @@ public class PromotionTests
 		World.Start(answer: "[" + Row("1", "3", "Starter", Image("icon1.png")) + "," + Row("2", "1", "Homer") + "," + Row("3", "2", "Exiter", Image("popup1.png")) + "]");
 		World.Run("wait 3.5");
 		Assert.Equal(3, WebData.instance.gameStartAdType);
-		Assert.True(Active("PRIDALINMorePopUp"));
+		Assert.True(World.Active("PRIDALINMorePopUp"));
 		World.Run("tap MorePop_CloseButton", "wait 1");
 		PRIDALINPromotion.Instance.AtHomeScreen();
 		Assert.Equal("Homer", PRIDALINStartAlert.Instance.Title.text);
@@ -92,7 +84,7 @@ public class PromotionTests
 		World.Run("wait 1.6", "tap PRIDALINStartAlert_No_Btn", "wait 1.1");
 		Assert.IsType<ImagePopUpData>(WebData.instance.OtherAds["EXIT"]);
 		PRIDALINPromotion.Instance.AtGameExit();
-		Assert.True(Active("PRIDALINImagePopUp"));
+		Assert.True(World.Active("PRIDALINImagePopUp"));
 	}
 
 	[Fact]
@@ -105,12 +97,12 @@ public class PromotionTests
 		Assert.Equal("Run across the rooftops.\n Free for a limited time.\n", PRIDALINStartAlert.Instance.Message.text);
 		World.Run("tap PRIDALINStartAlert_Yes_Btn", "wait 1.1");
 		Assert.True(World.Printed("[url] market://details?id=com.eltetix.ninjarun"));
-		Assert.False(Active("PRIDALINStartAlert"));
+		Assert.False(World.Active("PRIDALINStartAlert"));
 		World.Run("call PRIDALINPromotion AtHomeScreen", "wait 1.1", "tap PRIDALINImagePopup_ImageBG", "wait 1.1", "call PRIDALINPromotion AtHomeScreen", "wait 1.1");
 		Assert.True(World.Printed("[url] market://details?id=com.eltetix.spaceshooter1"));
 		Assert.Equal(32, Host.Find("PRIDALINImagePopup_ImageBG").GetComponent<Renderer>().sharedMaterial.mainTexture.width);
 		World.Run("tap PRIDALINImagePopup_CloseButton", "wait 1.1");
-		Assert.False(Active("PRIDALINImagePopUp"));
+		Assert.False(World.Active("PRIDALINImagePopUp"));
 		World.Run("call PRIDALINPromotion AtGameExit");
 		Assert.Equal("City Builder", Host.Find("PRIDALINDoublePopup/GameName_2").GetComponent<TextMesh>().text);
 	}
@@ -125,7 +117,7 @@ public class PromotionTests
 		PRIDALINPromotion.Instance.ShowMorePopup();
 		World.Run("wait 2.1");
 		Assert.NotNull(Host.Find("HorizontalElements_3"));
-		Assert.False(Active("HorizontalElements_3/Content_2"));
+		Assert.False(World.Active("HorizontalElements_3/Content_2"));
 		Assert.Equal("Zombie\nStreet\nSurviv...", Host.Find("MorePop_Action_IconElements$market://details?id=com.eltetix.zombiestreetsurvivaladventure/GameTitle").GetComponent<TextMesh>().text);
 		Material banner = Host.Find("MorePop_Action_UpperBanner").GetComponent<Renderer>().sharedMaterial;
 		Texture shown = banner.GetTexture("_Target");
@@ -140,21 +132,21 @@ public class PromotionTests
 		World.Run("wait 1");
 		Assert.Equal(top, Host.Find("ContentParent").transform.localPosition.y, 2);
 		World.Run("tap MorePop_CloseButton", "wait 1");
-		Assert.False(Active("PRIDALINMorePopUp"));
-		Assert.False(Active("PRIDALINExitPopup"));
+		Assert.False(World.Active("PRIDALINMorePopUp"));
+		Assert.False(World.Active("PRIDALINExitPopup"));
 	}
 
 	[Fact]
 	public void BackAtHomeOpensMoreGamesThenTheExitPopupWhoseYesQuits()
 	{
 		if (World.Fresh(this)) return;
-		Home();
+		World.Home();
 		World.Run("key Escape", "wait 2.1");
-		Assert.True(Active("PRIDALINMorePopUp"));
+		Assert.True(World.Active("PRIDALINMorePopUp"));
 		World.Run("tap MorePop_CloseButton", "wait 1.5");
-		Assert.True(Active("PRIDALINExitPopup"));
+		Assert.True(World.Active("PRIDALINExitPopup"));
 		World.Run("tap PRIDALINExit_No_Btn", "wait 1.1");
-		Assert.False(Active("PRIDALINExitPopup"));
+		Assert.False(World.Active("PRIDALINExitPopup"));
 		World.Run("key Escape", "wait 2.1", "tap MorePop_CloseButton", "wait 1.5", "tap PRIDALINExit_Yes_Btn", "wait 0.4");
 		Assert.False(World.Printed("[quit]"));
 		World.Run("wait 0.2");
@@ -165,32 +157,32 @@ public class PromotionTests
 	public void BackIsTakenOnceInTwoSeconds()
 	{
 		if (World.Fresh(this)) return;
-		Home();
+		World.Home();
 		PRIDALINListAlert.Instance.Show();
 		World.Run("key Escape");
-		Assert.False(Active("PRIDALINListAlert"));
+		Assert.False(World.Active("PRIDALINListAlert"));
 		PRIDALINListAlert.Instance.Show();
 		World.Run("wait 1", "key Escape");
-		Assert.True(Active("PRIDALINListAlert"));
+		Assert.True(World.Active("PRIDALINListAlert"));
 		World.Run("wait 1", "key Escape");
-		Assert.False(Active("PRIDALINListAlert"));
+		Assert.False(World.Active("PRIDALINListAlert"));
 	}
 
 	[Fact]
 	public void ListAlertAndInterstitialClose()
 	{
 		if (World.Fresh(this)) return;
-		Home();
+		World.Home();
 		Assert.Equal(2, PRIDALINListAlert.Instance.ListAlertElements.Count);
 		PRIDALINListAlert.Instance.Show();
-		Assert.True(Active("PRIDALINListAlert"));
+		Assert.True(World.Active("PRIDALINListAlert"));
 		World.Run("tap PRIDALINListAlert_CloseButton");
-		Assert.False(Active("PRIDALINListAlert"));
+		Assert.False(World.Active("PRIDALINListAlert"));
 		Assert.True(PRIDALINPromotion.Instance.IsPromotionalInputDisabled);
 		PRIDALINInterstitialAd.Instance.Show((DoublePopupData)WebData.instance.OtherAds["EXIT"]);
 		Assert.Equal("Bike Stunts", Host.Find("PRIDALINInterstitialAd/GameName_1").GetComponent<TextMesh>().text);
 		World.Run("key Escape");
-		Assert.False(Active("PRIDALINInterstitialAd"));
+		Assert.False(World.Active("PRIDALINInterstitialAd"));
 		Assert.True(PRIDALINPromotion.Instance.IsPromotionalInputDisabled);
 	}
 }

@@ -8,19 +8,13 @@ public class StoreAndAdsTests
 {
 	const string RemoveAds = "<PRODUCT_ID>", Coins = "com.eltetix.dragonfighterclash.coins";
 
-	static void Home()
-	{
-		World.Start();
-		World.Run("wait 3", "tap PRIDALINStartAlert_No_Btn", "wait 1.5");
-	}
-
 	static string Hud() { return Host.Find("PRIDALIN_HUD(Clone)/Message").GetComponent<TextMesh>().text; }
 
 	[Fact]
 	public void UnpaidRemoveAdsFailsAndThereIsNothingToRestore()
 	{
 		if (World.Fresh(this)) return;
-		Home();
+		World.Home();
 		World.Run("call HomeScreen(Clone) Action_ShopButton", "call HomeScreen(Clone) Action_RemoveAds", "wait 0.1");
 		Assert.Equal("Failed", Hud());
 		Assert.False(InputX.enabled);
@@ -36,7 +30,7 @@ public class StoreAndAdsTests
 	public void PaidRemoveAdsReachesTheHomeScreen()
 	{
 		if (World.Fresh(this)) return;
-		Home();
+		World.Home();
 		AndroidInAppPurchaseManager.approvePurchases = true;
 		World.Run("call HomeScreen(Clone) Action_ShopButton", "call HomeScreen(Clone) Action_RemoveAds", "wait 0.1");
 		Assert.True(PRIDALINAdmanager.Instance.IsAdRemoved);
@@ -55,7 +49,7 @@ public class StoreAndAdsTests
 	public void PurchaseSuccessIsHandedOnlyWhileTheHomeScreenIsShown()
 	{
 		if (World.Fresh(this)) return;
-		Home();
+		World.Home();
 		AndroidInAppPurchaseManager.approvePurchases = true;
 		World.Run("call HomeScreen(Clone) Action_PlayButton", "wait 1");
 		PRIDALINInAppManager.Instance.PurchaseProduct(RemoveAds);
@@ -68,7 +62,7 @@ public class StoreAndAdsTests
 	public void ConsumablesAreConsumedAndOwnedPurchasesRestored()
 	{
 		if (World.Fresh(this)) return;
-		Home();
+		World.Home();
 		Assert.True(World.Printed("Billing Connected"));
 		Assert.True(PRIDALINInAppManager.Instance.isConsumable(Coins));
 		Assert.False(PRIDALINInAppManager.Instance.isConsumable(RemoveAds));
@@ -90,7 +84,7 @@ public class StoreAndAdsTests
 	public void AlreadyOwnedAnswerCountsAsBought()
 	{
 		if (World.Fresh(this)) return;
-		Home();
+		World.Home();
 		AndroidInAppPurchaseManager.ActionProductPurchased(new BillingResult { response = (int)BillingResponse.ItemAlreadyOwned, purchase = new GooglePurchaseTemplate { SKU = RemoveAds } });
 		Assert.Equal("Purchased", Hud());
 		Assert.True(PRIDALINInAppManager.Instance.IsBought(RemoveAds));
@@ -145,7 +139,7 @@ public class StoreAndAdsTests
 	public void BackDoorOpensOnAThreeFingerSwipeAndAWrongPasswordKeepsTheIdsHidden()
 	{
 		if (World.Fresh(this)) return;
-		Home();
+		World.Home();
 		World.Run("touch 3 -10 0.5", "gui");
 		Assert.False(World.Printed("PasswordField"));
 		World.Run("touch 3 -10 1", "gui");

@@ -49,6 +49,18 @@ public static class World
 		Host.Start(Path.Combine(Path.GetTempPath(), "pridalin-tests", Guid.NewGuid().ToString("N")), width, height, answer);
 	}
 
+	/// <summary>The loading screen, then the home screen with its start alert closed.</summary>
+	public static void Home()
+	{
+		Start();
+		Run("wait 3", "tap PRIDALINStartAlert_No_Btn", "wait 1.5");
+	}
+
+	public static bool Active(string path)
+	{
+		return Host.Find(path).activeInHierarchy;
+	}
+
 	public static void Run(params string[] commands)
 	{
 		foreach (string command in commands) Host.Execute(command);
