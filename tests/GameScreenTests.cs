@@ -6,7 +6,6 @@ using Xunit;
 /// <summary>The game screens on the UFE stand-in: home menu, match HUD, pause, end of match, credits, stage transition.</summary>
 public class GameScreenTests
 {
-
 	static string Texture(string path) { return Host.Find(path).GetComponent<Renderer>().sharedMaterial.mainTexture.name; }
 
 	static void Match()
