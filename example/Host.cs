@@ -120,7 +120,7 @@ public static class Host
 		{
 			point.y += deltaY;
 			Touch[] touches = new Touch[fingers];
-			for (int i = 0; i < fingers; i++) touches[i] = new Touch { position = point, deltaPosition = new Vector2(0, deltaY) };
+			for (int i = 0; i < fingers; i++) touches[i] = new Touch { deltaPosition = new Vector2(0, deltaY) };
 			Engine.Touches(touches);
 			Engine.Mouse(point, true);
 			Engine.Frame();

@@ -255,7 +255,6 @@ namespace UnityEngine
                 else if (endOfFrame) ready = false;
                 else if (c.wait is WaitForSeconds) ready = now >= c.until - 1e-6;
                 else if (c.wait is WWW www) ready = www.isDone;
-                else if (c.wait is Coroutine inner) ready = inner.done;
                 else ready = c.frame < frameCount;
                 if (ready) Advance(c);
             }

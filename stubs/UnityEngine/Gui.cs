@@ -8,7 +8,7 @@ namespace UnityEngine
     public class GUIStyleState { public Texture2D background; }
     public class GUIStyle { public GUIStyleState normal = new GUIStyleState(); public int fontSize; }
     public class GUISkin : Object { public GUIStyle label = new GUIStyle(); }
-    public sealed class GUILayoutOption { internal string text; }
+    public sealed class GUILayoutOption { }
 
     public static class GUI
     {
@@ -46,7 +46,7 @@ namespace UnityEngine
 
     public static class GUILayout
     {
-        public static GUILayoutOption Height(float height) { return new GUILayoutOption { text = "height " + height }; }
+        public static GUILayoutOption Height(float height) { return new GUILayoutOption(); }
 
         public static string PasswordField(string password, char maskChar, params GUILayoutOption[] options)
         {

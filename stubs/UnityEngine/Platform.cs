@@ -34,7 +34,7 @@ namespace UnityEngine
 
     public struct Touch
     {
-        public Vector2 position, deltaPosition;
+        public Vector2 deltaPosition;
     }
 
     public static class Input

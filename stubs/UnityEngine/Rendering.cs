@@ -23,7 +23,6 @@ namespace UnityEngine
         public Material(Shader shader) { this.shader = shader; name = shader.name; }
         public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
         public void SetFloat(string name, float value) { properties[name] = value; }
-        public float GetFloat(string name) { return properties.TryGetValue(name, out object v) ? (float)v : 0; }
         public void SetTexture(string name, Texture value) { properties[name] = value; }
         public Texture GetTexture(string name) { return properties.TryGetValue(name, out object v) ? (Texture)v : null; }
     }
@@ -127,7 +126,7 @@ namespace UnityEngine
                     foreach (string line in lines) longest = Math.Max(longest, line.Length);
                     scale = new Vector3(longest * 0.1f * scale.x, lines.Length * 0.1f * scale.y, 0);
                 }
-                return new Bounds { center = transform.position, size = scale };
+                return new Bounds { size = scale };
             }
         }
     }
