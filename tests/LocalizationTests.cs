@@ -9,13 +9,16 @@ public class LocalizationTests
 	public void SavedLanguageTranslatesTablesAndLabelsKeepingTheirTags()
 	{
 		if (World.Fresh(this)) return;
-		World.Home();
-		PRIDALINLocalizationController.SetSelectedLanguage(PRIDALINLocalizationController.Language.German);
-		Assert.Equal((int)PRIDALINLocalizationController.Language.German, PlayerPrefs.GetInt("Language"));
+		World.Start();
+		PlayerPrefs.SetInt("Language", (int)PRIDALINLocalizationController.Language.German);
+		World.Run("wait 3", "tap PRIDALINStartAlert_No_Btn", "wait 1.5");
+		Assert.Equal(PRIDALINLocalizationController.Language.German, PRIDALINLocalizationController.GetSelectedLanguage);
 		Assert.Equal("Laden", "Loading".TranslateIfAvailable());
 		Assert.Equal("No such text", "No such text".TranslateIfAvailable());
 		Assert.Equal("<b>Spielen</b>", Host.Find("PlayLabel").GetComponent<TextMesh>().text);
 		PRIDALINLocalizationController.SetSelectedLanguage(PRIDALINLocalizationController.Language.English);
+		Assert.Equal(0, PlayerPrefs.GetInt("Language", -1));
+		Assert.Equal("Loading", "Loading".TranslateIfAvailable());
 		Assert.Equal("<b>Play</b>", Host.Find("PlayLabel").GetComponent<TextMesh>().text);
 	}
 

@@ -58,6 +58,9 @@ public class SmallPartsTests
 		Rect rect = quad.FindRectFromQuad(camera);
 		Assert.Equal(new Rect(360 - 128, 640 - 64, 256, 128), rect);
 		Assert.Equal(new Vector4(720 / 256f, 1280 / 128f, -232 / 256f, -576 / 128f), rect.RectToUVVector());
+		quad.localEulerAngles = new Vector3(0, 0, 90);
+		Assert.Equal(new Rect(360 - 64, 640 - 128, 128, 256), quad.FindRectFromQuad(camera));
+		quad.localEulerAngles = Vector3.zero;
 		Renderer renderer = quad.gameObject.AddComponent<Renderer>();
 		renderer.sharedMaterial = new Material(Shader.Find("Unlit/Transparent")) { mainTexture = new Texture2D(512, 256) };
 		quad.PixelPerfectQuad(2);
