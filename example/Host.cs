@@ -150,7 +150,6 @@ public static class Host
 				player.currentLifePoints = Number(word[3]);
 				UFE.OnLifePointsChange?.Invoke(player.currentLifePoints, player);
 				break;
-			case "hit": UFE.OnHit?.Invoke(new HitBox(), new MoveInfo(), player); break;
 			case "round-end": UFE.OnRoundEnds?.Invoke(player, other); break;
 			case "game-end": UFE.OnGameEnds?.Invoke(player, other); break;
 			default: Engine.Print("unknown ufe event: " + word[1]); break;
