@@ -477,6 +477,8 @@ public class GUIScript : UFEUpdate
                     Debug.Log("Play");
                     PausePanel.SetActive(false);
                     UFE.PauseGame(false);
+                    JoyStickObject.SetActive(true);
+                    if (FontObject4 != null) FontObject4.SetActive(true);
                 }
                 else
                 {

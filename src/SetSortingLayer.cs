@@ -17,7 +17,9 @@ public class SetSortingLayer : MonoBehaviour {
 	}
 
 	private void Awake(){
-		// Relies on m_renderer having been stored beforehand; it is not looked up here.
+		if (m_renderer == null) {
+			m_renderer = GetComponent<Renderer> ();
+		}
 		m_renderer.sortingOrder = sortingOrder;
 	}
 }

@@ -163,6 +163,7 @@ public class GameScreenTests
 		World.Run("key Return");
 		Assert.False(UFE.isPaused());
 		Assert.False(World.Active("GameUI/PausePanel"));
+		Assert.True(World.Active("CF-UFE-4Buttons(Clone)"));
 	}
 
 	[Fact]

@@ -51,20 +51,22 @@ public class PromotionTests
 	public void CachedImageIsUsedInsteadOfADownload()
 	{
 		if (World.Fresh(this)) return;
-		World.Start(answer: "[" + Row("4", "3", "Cached", Image("icon1.png")) + "]");
+		World.Start(answer: "[" + Row("4", "3", "Cached", Image("icon1.png")).Replace("\"Url\"", "\"RefreshSecond\":\"30\",\"Url\"") + "]");
 		Texture2D cached = new Texture2D(5, 4);
 		PRIDALINPromotionElement.SaveImage(Image("icon1.png"), cached);
 		World.Run("wait 0.1");
 		Assert.False(World.Printed("GET " + Image("icon1.png")));
 		Assert.Equal(5, WebData.instance.moreButtonData.moreElements[0].texture.width);
+		Assert.Equal(30, PRIDALINPromotion.Instance.ListOfPromotionElements[0].RefreshSecond);
 	}
 
 	[Fact]
 	public void FailedDownloadLeavesNoImage()
 	{
 		if (World.Fresh(this)) return;
-		World.Start(answer: "[" + Row("4", "3", "Lost", Image("missing.png")) + "]");
+		World.Start(answer: "[" + Row("4", "3", "Lost", Image("missing.png")) + "," + Row("0", "0", "More").Replace("\"Url\":\"\"", "\"Url\":\"" + Image("missing.png") + "\"") + "]");
 		World.Run("wait 0.1");
+		Assert.False(World.Printed("ERROR"));
 		Assert.Null(WebData.instance.moreButtonData.moreElements[0].texture);
 		Assert.False(File.Exists(PRIDALINPromotionElement.GetFileName(Image("missing.png"))));
 	}
@@ -77,6 +79,8 @@ public class PromotionTests
 		World.Run("wait 3.5");
 		Assert.Equal(3, WebData.instance.gameStartAdType);
 		Assert.True(World.Active("PRIDALINMorePopUp"));
+		World.Run("tap MorePop_Action_UpperBanner");
+		Assert.False(World.Printed("ERROR"));
 		World.Run("tap MorePop_CloseButton", "wait 1");
 		PRIDALINPromotion.Instance.AtHomeScreen();
 		Assert.Equal("Homer", PRIDALINStartAlert.Instance.Title.text);
@@ -134,6 +138,9 @@ public class PromotionTests
 		World.Run("tap MorePop_CloseButton", "wait 1");
 		Assert.False(World.Active("PRIDALINMorePopUp"));
 		Assert.False(World.Active("PRIDALINExitPopup"));
+		WebData.instance.moreButtonData.moreElements.RemoveRange(2, 5);
+		PRIDALINPromotion.Instance.ShowMorePopup();
+		Assert.False(Host.Find("HorizontalElements_1").transform.GetChild(0).gameObject.activeSelf);
 	}
 
 	[Fact]

@@ -28,6 +28,11 @@ public class SmallPartsTests
 		Assert.True(InputX.enabled);
 		AISHUD.Instance.HideProcessingWithError("Failed");
 		Assert.Equal("FAIL", AISHUD.Instance.StatusSymbol.GetComponent<Renderer>().sharedMaterial.mainTexture.name);
+		World.Run("wait 1");
+		AISHUD.Instance.ShowProcessingHud("Again");
+		World.Run("wait 1.5");
+		Assert.True(hud.activeSelf);
+		Assert.False(InputX.enabled);
 	}
 
 	[Fact]
@@ -82,10 +87,10 @@ public class SmallPartsTests
 		popup.AddComponent<ScaleForPortrait>().extraScaleFactor = 2;
 		SetSortingLayer sorting = popup.AddComponent<SetSortingLayer>();
 		sorting.sortingOrder = 3;
-		sorting.m_renderer = popup.AddComponent<Renderer>();
+		popup.AddComponent<Renderer>();
 		popup.SetActive(true);
 		World.Run("wait 0.1");
-		Assert.Equal(3, sorting.m_renderer.sortingOrder);
+		Assert.Equal(3, popup.GetComponent<Renderer>().sortingOrder);
 		Assert.Equal(0.5625f / (4f / 3) * 2, popup.transform.localScale.x, 4);
 
 		ScreenX.SetResolutionWithFactor(0.5f);

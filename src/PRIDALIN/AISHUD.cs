@@ -97,6 +97,7 @@ namespace PRIDALIN
 
         public void ShowProcessingHud(string MessageToShow_WhenProcessing)
         {
+            CancelInvoke("DistroyingMethod");
             InputX.enabled = false;
             gameObject.SetActive(true);
             StatusSymbol.SetActive(false);

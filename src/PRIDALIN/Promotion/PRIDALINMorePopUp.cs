@@ -367,6 +367,7 @@ namespace PRIDALIN.Promotion
                     if (!isthereAnyBanner && !isdoneEditing)
                     {
                         TheBanner.GetComponent<Renderer>().enabled = false;
+                        TheBanner.GetComponent<Collider>().enabled = false;
                         Vector3 vec = Hide.localScale;
                         vec.y = 0.05282835f;
                         Hide.localScale = vec;
@@ -387,7 +388,7 @@ namespace PRIDALIN.Promotion
                     int expectedcolums = number / Columns + (number % Columns);
                     number = (number / Columns) + number % Columns;
                     CreateScroll(number);
-                    for (int i = 0; i < (expectedcolums * Columns); i++)
+                    for (int i = 0; i < popIconElements.Length; i++)
                     {
                         if (i < NewElementsInList.Length)
                         {
@@ -486,8 +487,8 @@ namespace PRIDALIN.Promotion
                 return;
             }
 
-            // The banner tap uses BannerCounter as an index into BannerElements, which is a
-            // different list from the one the rotation cycles through.
+            // The banner tap uses BannerCounter as an index into BannerElements, which WebData.Add
+            // fills with the same rows as the list the rotation cycles through.
             if (clickedOn == "MorePop_Action_UpperBanner")
             {
                 string StoreToOpen = PRIDALINPromotion.Instance.ProcessLink(BannerElements[BannerCounter].StoreURL);

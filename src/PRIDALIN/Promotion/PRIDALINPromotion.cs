@@ -98,8 +98,10 @@ namespace PRIDALIN.Promotion
 					MoreBtnTextures.Add (t);
 				}
 				www.Dispose ();
-				// Runs even when the download failed; if no texture was ever added, indexing
-				// MoreBtnTextures[0] throws.
+				// Runs even when the download failed, once any texture was added.
+				if (MoreBtnTextures.Count == 0) {
+					return;
+				}
 				if (onLoadedMoreButtonTextures == null) {
 					m_MoreBtnMat.mainTexture = MoreBtnTextures [0];
 					Debug.LogError ("No Listener is Added for OnLoadedMoreButtonTextures.");

@@ -66,7 +66,7 @@ namespace PRIDALIN.Promotion
 
                 try
                 {
-                    RefreshSecond = float.Parse(DicEnvelop["IsStoreORLink"].ToString());
+                    RefreshSecond = float.Parse(DicEnvelop["RefreshSecond"].ToString());
                 }
                 catch { }
 
