@@ -135,9 +135,9 @@ namespace PRIDALIN
 
 					foreach (var asset in translations) {
 							// The asset name is the English key, and each line is one non-English
-							// language in enum order. A duplicate name makes Add throw. Splitting
-							// on '\n' leaves any '\r' on the lines.
-							EnglishToOthers.Add (asset.name, asset.text.Split ('\n'));
+							// language in enum order. A duplicate name makes Add throw. Any '\r'
+							// is dropped before splitting on '\n'.
+							EnglishToOthers.Add (asset.name, asset.text.Replace ("\r", "").Split ('\n'));
 							Resources.UnloadAsset (asset);
 					}
 			}

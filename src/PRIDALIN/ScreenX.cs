@@ -211,8 +211,8 @@ namespace PRIDALIN
 			r.height = (scale.y / (2 * orthoSize)) * screenHeight;
 			r.x = vec.x-r.width * 0.5f;
 			r.y = vec.y-r.height * 0.5f;
-			// Any nonzero z rotation is handled as a quarter turn by swapping width and height.
-			if(transform.eulerAngles.z!=0){
+			// A z rotation nearest an odd quarter turn swaps width and height.
+			if(Mathf.Round(transform.eulerAngles.z / 90) % 2 == 1){
 				float temp = r.width;
 				r.width = r.height;
 				r.height = temp;

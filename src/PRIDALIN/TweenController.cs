@@ -262,13 +262,13 @@ namespace PRIDALIN{
 					{
 						isAnimationGoingReverse = true;
 						To = StartPosition;
-						FindAnimationStep(ActualFrom, To);
+						FindAnimationStep(ActualTo, To);
 					}
 					else
 					{
 						isAnimationGoingReverse = false;
 						To = ActualTo;
-						FindAnimationStep(ActualFrom, To);
+						FindAnimationStep(StartPosition, To);
 					}
 					
 				}else

@@ -109,8 +109,8 @@ namespace PRIDALIN.Promotion
             if (canInteract)
             {
                 StartCoroutine(ActualClose());
+                isVisible = false;
             }
-            isVisible = false;
         }
         IEnumerator ActualClose()
         {

@@ -67,7 +67,7 @@ namespace PRIDALIN.Scroll{
 		void Update () {
 
 			if(scrollType == TYPE.HORIZONTAL){
-				// A drag only starts inside screenRect, but release is handled anywhere.
+				// A drag only starts inside screenRect, but its release is handled anywhere.
 				if (InputX.GetMouseButtonDown (0) && screenRect.Contains (InputX.mousePosition)) {
 					afterSwipe = false;
 					backToEdge = false;
@@ -75,7 +75,7 @@ namespace PRIDALIN.Scroll{
 					LastMousePos = InputX.mousePosition;
 					initialPos = LastMousePos.x;
 				}
-				if (Input.GetMouseButtonUp (0)) {
+				if (Input.GetMouseButtonUp (0) && drag) {
 					drag = false;
 					// temp holds the last computed position: inside the range a release flings,
 					// beyond it the edge bounce starts.
@@ -149,7 +149,7 @@ namespace PRIDALIN.Scroll{
 					LastMousePos = InputX.mousePosition;
 					initialPos = LastMousePos.y;
 				}
-				if (Input.GetMouseButtonUp (0)) {
+				if (Input.GetMouseButtonUp (0) && drag) {
 					drag = false;
 					if (temp < Max && temp > Min) {
 						afterSwipe = true;
